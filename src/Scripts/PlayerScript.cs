@@ -312,7 +312,7 @@ public class PlayerScript : MonoBehaviour
     }
     if (CanPlayerMove == true) {
      gameObject.transform.forward = combinedvector;
-    TheMainCharacterContainerObject.transform.Translate(combinedvector*runspeed*4f*Time.deltaTime);
+    TheMainCharacterContainerObject.transform.Translate(combinedvector*runspeed*4f*Time.deltaTime,Space.World);
     }
     if (TriangleButton.UpdateGetWhenPressed(Gamepad.current.buttonNorth.isPressed)) {
      if (MostRecentlyVisitedShrine != null && PressTriangleQuickTimerToSetOff > 0.0f) {
