@@ -10,8 +10,8 @@ while ((line = Console.ReadLine()) != null)
     {
         scene.Play(line);
     }
-    catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+    catch (Exception e)
     {
-        Console.WriteLine("cannot read the line: " + e.Message);
+        Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
     }
 }

@@ -13,7 +13,9 @@ public class JobTests
     internal static readonly string[] SelectPortalInOpenInventory = { "start", "left", "" };
     internal static readonly string[] ToEnemy0 = { "50*ls=0,1" };
     internal static readonly string[] RestAtShrine1 = { "75*ls=1,0", "north" };
+    internal static readonly string[] RestAtShrine1AndWalkBack = { "75*ls=1,0", "north", "", "north", "", "75*ls=-1,0" };
     internal static readonly string[] HostAndJoin = { "start", "left", "", "host", "join", "start" };
+    internal static readonly string[] PvPHostAndJoin = { "start", "right", "", "right", "", "south", "left", "", "left", "", "left", "", "host", "join", "start" };
 
     internal static GameScene Scene(params string[] lines)
     {
@@ -166,8 +168,7 @@ public class JobTests
     [Fact]
     public void DyingLeavesTheXPWhereThePlayerDiedAndWalkingBackReturnsIt()
     {
-        GameScene g = Scene(RestAtShrine1);
-        Play(g, "", "north", "", "75*ls=-1,0");
+        GameScene g = Scene(RestAtShrine1AndWalkBack);
         g.PlayerStats.CurrentHealth = 0f;
         Play(g, "");
         XPContainerScript container = Tagged("XPContainer").Single().GetComponent<XPContainerScript>();
@@ -235,7 +236,7 @@ public class JobTests
     [Fact]
     public void InPvPAttacksGoToTheOtherPlayerAndComeBack()
     {
-        GameScene g = Scene("start", "right", "", "right", "", "south", "left", "", "left", "", "left", "", "host", "join", "start");
+        GameScene g = Scene(PvPHostAndJoin);
         Play(g, "remote pos=0,0,2 pvp=on", "");
         Assert.Equal("GhostPvP", g.RemoteGhost.GetComponent<AMultiplayerObjectScript>().PlayerGhostObject.GetComponent<Renderer>().material.name);
         Assert.Contains("For some reason the rpc attack didnt attack the local player?", Play(g, "r1"));

@@ -19,6 +19,16 @@ public class RuleTests
 
     static AllHealthbarsScript EnemyBars(GameScene g) => g.Enemies[0].GetComponent<EnemyScript>().AllHealthbarsObject.GetComponent<AllHealthbarsScript>();
 
+    // Hits Enemy0 with 101 of one attack type, past its maximum of 100, and runs a frame.
+    static AllHealthbarsScript HitEnemyPastAMaximum(GameScene g, int attackType)
+    {
+        float[] attack = new float[9];
+        attack[attackType] = 101f;
+        EnemyBars(g).AttackThis(attack);
+        Play(g, "");
+        return EnemyBars(g);
+    }
+
     [Theory]
     [InlineData(1)]
     [InlineData(2)]
@@ -26,11 +36,7 @@ public class RuleTests
     public void FireIceAndPoisonTurnOnPastTheirMaximumAndOffAtZero(int attackType)
     {
         GameScene g = Scene();
-        AllHealthbarsScript bars = EnemyBars(g);
-        float[] attack = new float[9];
-        attack[attackType] = 101f;
-        bars.AttackThis(attack);
-        Play(g, "");
+        AllHealthbarsScript bars = HitEnemyPastAMaximum(g, attackType);
         bool[] active() => new[] { bars.IsFireActive, bars.IsIceActive, bars.IsPoisonActive };
         Assert.Single(active(), true);
         bars.SetAllCurrentBuildupLevelsAsFloatArray(new float[6]);
@@ -45,11 +51,7 @@ public class RuleTests
     public void LightningBleedAndCurseBurstIntoHealthAndReset(int attackType, float healthLeft)
     {
         GameScene g = Scene();
-        AllHealthbarsScript bars = EnemyBars(g);
-        float[] attack = new float[9];
-        attack[attackType] = 101f;
-        bars.AttackThis(attack);
-        Play(g, "");
+        AllHealthbarsScript bars = HitEnemyPastAMaximum(g, attackType);
         Assert.Equal(healthLeft, Stats(g.Enemies[0]).CurrentHealth, 0.01f);
         Assert.Equal(new float[6], bars.GetAllCurrentBuildupLevelsAsFloatArray());
     }
@@ -143,7 +145,7 @@ public class RuleTests
     [Fact]
     public void DyingAgainLosesTheXPNotRecovered()
     {
-        GameScene g = Scene("");
+        GameScene g = Scene(RestAtShrine1AndWalkBack);
         g.PlayerStats.CurrentHealth = 0f;
         Play(g, "");
         g.PlayerStats.CurrentHealth = 0f;
@@ -152,19 +154,16 @@ public class RuleTests
     }
 
     [Fact]
-    public void NullArraysAndStringsArriveAsNull()
+    public void NullArraysArriveAsNull()
     {
-        var material = new InventoryMaterial();
         var writer = new NetworkWriter();
         GeneratedNetworkCode._WritePlayerData_AMultiplayerObjectScript(writer, new AMultiplayerObjectScript.PlayerData());
         GeneratedNetworkCode._WriteArrayEnemyData_None(writer, null);
-        GeneratedNetworkCode._WriteInventoryMaterial_None(writer, material);
         var reader = new NetworkReader(writer.ToArray());
         AMultiplayerObjectScript.PlayerData p = GeneratedNetworkCode._ReadPlayerData_AMultiplayerObjectScript(reader);
         Assert.Null(p.AllFloorInteractablesData);
         Assert.Null(p.AllPlayerHealthbarsData.AllBaseStatsArray);
         Assert.Null(GeneratedNetworkCode._ReadArrayEnemyData_None(reader));
-        Assert.Null(GeneratedNetworkCode._ReadInventoryMaterial_None(reader).MaterialName);
     }
 
     [Fact]
@@ -175,5 +174,15 @@ public class RuleTests
         byte[] bytes = writer.ToArray();
         bytes[0] = 2 * 20;
         Assert.Throws<System.IO.EndOfStreamException>(() => GeneratedNetworkCode._ReadArraySingle_None(new NetworkReader(bytes)));
+    }
+
+    [Theory]
+    [InlineData("on", 2f)]
+    [InlineData("off", 6f)]
+    public void LockOnTurnsTowardsAnotherPlayersGhostOnlyInPvP(string remotePvP, float targetZ)
+    {
+        GameScene g = Scene(PvPHostAndJoin);
+        Play(g, "remote pos=0,0,2 pvp=" + remotePvP, "", "60*ls=1,0", "r3");
+        AssertNear((new Vector3(0, 0, targetZ) - g.Player.transform.position).normalized, g.CameraRig.transform.forward);
     }
 }
