@@ -125,6 +125,8 @@ public class JobTests
         GameScene g = Scene("l1", "50*ls=0,1 l1");
         Assert.Equal(100f, g.PlayerStats.CurrentHealth);
         Assert.Equal(41f, g.PlayerStats.CurrentStamina, 0.5f);
+        Play(g, "60*l1");
+        Assert.Equal(56f, g.PlayerStats.CurrentStamina, 0.5f);
     }
 
     [Fact]
