@@ -216,6 +216,7 @@ public class GameScene
             case "remote": if (HasRemote()) Remote(words.Skip(1)); return;
             case "remote-attack": if (HasRemote()) RemoteGhost.GetComponent<AMultiplayerObjectScript>().TellTheLocalGhostToSendTheAttackCommandToServer(Floats(words[1]), LocalGhost.GetComponent<AMultiplayerObjectScript>().netId); return;
             case "remote-pickup": if (HasRemote()) RunCommand(RemoteGhost, "CmdRequestItemPickup", LocalGhost.GetComponent<AMultiplayerObjectScript>().netId, int.Parse(words[1]), RemoteGhost.GetComponent<AMultiplayerObjectScript>().netId); return;
+            case "remote-answer": if (HasRemote()) RunCommand(RemoteGhost, "CmdResponseItemPickup", LocalGhost.GetComponent<AMultiplayerObjectScript>().netId, bool.Parse(words[1])); return;
             case "leave":
                 if (HasRemote()) NetworkManagerObject.GetComponent<NetworkManagerSoulslike>().OnServerDisconnect(RemoteConnection);
                 RemoteConnection = null;
@@ -326,7 +327,7 @@ public class GameScene
                 default: Console.WriteLine("unknown key: " + pair[0]); break;
             }
         }
-        if (items.Count > 0) data.AllFloorInteractablesData = items.ToArray();
+        data.AllFloorInteractablesData = items.ToArray();
         var writer = new NetworkWriter();
         GeneratedNetworkCode._WritePlayerData_AMultiplayerObjectScript(writer, data);
         GeneratedNetworkCode._WriteArrayEnemyData_None(writer, enemies.ToArray());

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Mirror;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -80,6 +81,9 @@ public class JobTests
         Play(g, "l3", "3*ls=0,1");
         AssertNear(new Vector3(4, 0, 0), g.CharacterContainer.transform.position);
         Assert.Equal(10f, g.Player.GetComponent<Animator>().GetFloat("RunSpeed"));
+        Gamepad.current = null;
+        Engine.RunFrame(GameScene.FrameTime);
+        AssertNear(new Vector3(4, 0, 0), g.CharacterContainer.transform.position);
     }
 
     [Fact]
@@ -233,6 +237,11 @@ public class JobTests
         Assert.Equal(("(5.00, 0.00, 5.00)", 40f), (enemyGhost.transform.position.ToString(), GameScene.Stats(enemyGhost.TheDisplayAllHealthbarsObject).CurrentHealth));
         InteractableScript item = Tagged("InteractableOtherPlayer").Single().GetComponent<InteractableScript>();
         Assert.Equal((7, "Flask Of Mana", true, ghost.netId), (item.ThisInteractablesID, item.ThisInteractableInventoryMaterial.MaterialName, item.IsOwnedByAnotherPlayer, item.TheOtherPlayersNetworkID));
+        Play(g, "remote enemy=5,0,5,40 enemy=6,0,6,30 item=7,2,0,0,Flask_Of_Mana item=8,3,0,0,Flask_Of_Health", "");
+        Assert.Equal((2, 2), (UnityEngine.Object.FindObjectsOfType<SelfDestructScript>().Length, Tagged("InteractableOtherPlayer").Length));
+        Play(g, "remote", "");
+        Assert.Equal((0, 0), (UnityEngine.Object.FindObjectsOfType<SelfDestructScript>().Length, Tagged("InteractableOtherPlayer").Length));
+        Assert.Empty(g.LocalGhost.GetComponent<AMultiplayerObjectScript>().TheLocalPlayerData.AllFloorInteractablesData);
     }
 
     [Fact]
@@ -255,9 +264,10 @@ public class JobTests
         Play(g, "remote item=7,2,0,0,Flask_Of_Mana", "", "30*ls=1,0");
         string printed = Play(g, "north", "");
         Assert.Contains("netId:2 NetworkID: 2 - ItemID: 7 - SenderNetworkID: 1", printed);
-        Assert.Contains("the response was false, will not give the inventory item", printed);
+        Assert.Single(Tagged("InteractableOtherPlayer"));
+        Play(g, "remote-answer true");
         Assert.Empty(Tagged("InteractableOtherPlayer"));
-        Assert.Equal(2, Item(g, 1).MaterialCount);
+        Assert.Equal(3, Item(g, 1).MaterialCount);
     }
 
     [Fact]

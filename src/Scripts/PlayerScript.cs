@@ -39,6 +39,9 @@ public class PlayerScript : MonoBehaviour
     ButtonInputClass DpadLeft = new ButtonInputClass();
     ButtonInputClass DpadRight = new ButtonInputClass();
     ButtonInputClass XButton = new ButtonInputClass();
+    ButtonInputClass DpadLeft2 = new ButtonInputClass();
+    ButtonInputClass DpadRight2 = new ButtonInputClass();
+    ButtonInputClass XButton2 = new ButtonInputClass();
     ButtonInputClass L1 = new ButtonInputClass();
     ButtonInputClass R1 = new ButtonInputClass();
     float runspeed;
@@ -232,7 +235,9 @@ public class PlayerScript : MonoBehaviour
     public GameObject InteractablePrefab;
     public void DoAddAndDestroyLatestInteractable(bool theresponse){
         if (theresponse) {
+            if (TheLatestInteractable != null) {
             TheInventoryObject.GetComponent<InventoryScript>().ChangeCountItemOfType(TheLatestInteractable.GetComponent<InteractableScript>().ThisInteractableInventoryMaterial.MaterialCount,TheLatestInteractable.GetComponent<InteractableScript>().ThisInteractableInventoryMaterial.MaterialName);
+            }
         }
         else {
             print("the response was false, will not give the inventory item");
@@ -241,7 +246,7 @@ public class PlayerScript : MonoBehaviour
             TheLatestInteractable.GetComponent<InteractableScript>().DoDestroyThis();
         }
         else {
-            print("The Latest Interactable Does not exist - cannot delete it (but still added item to inventory)");
+            print("The Latest Interactable Does not exist - cannot delete it (nor add its item to the inventory)");
         }
     }
     public void DoAddInventoryItem(int change,string name){
@@ -265,6 +270,9 @@ public class PlayerScript : MonoBehaviour
     PressTriangleQuickTimerToSetOff -= Time.deltaTime;
     if (PressTriangleQuickTimerToSetOff <= 0){
         PressTriangleToInteractUIObject.SetActive(false);
+    }
+    if (Gamepad.current == null) {
+        return;
     }
     Vector2 TheLeftStickPostition = new Vector2(0,0);
     Vector2 TheRightStickPostition = new Vector2(0,0);
@@ -401,14 +409,14 @@ public class PlayerScript : MonoBehaviour
       if (InventoryUIContainerObject.activeSelf == false) {
         InventoryUIContainerObject.SetActive(true);
       }
-      if (DpadLeft.UpdateGetWhenPressed(Gamepad.current.dpad.left.isPressed)) {
+      if (DpadLeft2.UpdateGetWhenPressed(Gamepad.current.dpad.left.isPressed)) {
       TheInventoryObject.GetComponent<InventoryScript>().CurrentInventoryItemSelection -= 1;
       }
-      if (DpadRight.UpdateGetWhenPressed(Gamepad.current.dpad.right.isPressed)) {
+      if (DpadRight2.UpdateGetWhenPressed(Gamepad.current.dpad.right.isPressed)) {
       TheInventoryObject.GetComponent<InventoryScript>().CurrentInventoryItemSelection += 1;
       }
       if (TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial != null) {
-        if (XButton.UpdateGetWhenPressed(Gamepad.current.buttonSouth.isPressed)) {
+        if (XButton2.UpdateGetWhenPressed(Gamepad.current.buttonSouth.isPressed)) {
             if (string.Equals(TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial.MaterialName,"Redhorn Of Combat")) {
                  IsPvpMode = !IsPvpMode;
             }
@@ -443,7 +451,7 @@ public class PlayerScript : MonoBehaviour
         InventoryUIContainerObject.SetActive(false);
       }
     }
-    if (string.Equals(TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial.MaterialName,"Greenscale Of Trade") && IsInventoryOpen){
+    if (TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial != null && string.Equals(TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial.MaterialName,"Greenscale Of Trade") && IsInventoryOpen){
         if (IsTradeModeText.gameObject.activeSelf == false) {
             IsTradeModeText.gameObject.SetActive(true);
         }
@@ -453,7 +461,7 @@ public class PlayerScript : MonoBehaviour
             IsTradeModeText.gameObject.SetActive(false);
         }
     }
-    if (string.Equals(TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial.MaterialName,"Redhorn Of Combat") && IsInventoryOpen){
+    if (TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial != null && string.Equals(TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial.MaterialName,"Redhorn Of Combat") && IsInventoryOpen){
         if (IsPvpModeText.gameObject.activeSelf == false) {
             IsPvpModeText.gameObject.SetActive(true);
         }
@@ -464,7 +472,7 @@ public class PlayerScript : MonoBehaviour
         }
     }
     // multiplayer inventory stuff
-    if (string.Equals(TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial.MaterialName,"Portal Of Multiplayer") && IsInventoryOpen){
+    if (TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial != null && string.Equals(TheInventoryObject.GetComponent<InventoryScript>().CurrentlySelectedInventoryMaterial.MaterialName,"Portal Of Multiplayer") && IsInventoryOpen){
         if (TheNetworkManagerObject.GetComponent<NetworkManagerHUD>().showGUI == false) {
             TheNetworkManagerObject.GetComponent<NetworkManagerHUD>().showGUI = true;
         }

@@ -414,10 +414,10 @@ public class StatsDataScript : MonoBehaviour{
 
         }
 
+        SetDamageFromEquipment(TestEq1);
+
         StatsInfoTMPText.text=TestEq1.GetInfoString();
         StatsRequirementsTMPText.text=TestEq1.GetRequirementsString();
-
-        SetDamageFromEquipment(TestEq1);
 
     }
 

@@ -165,6 +165,10 @@ public class AMultiplayerObjectScript : NetworkBehaviour
 
     void CreateAllEnemyGhosts(int size)
     {
+        for (int i = 0; i < AnotherPlayerEnemyGhosts.Length; i++)
+        {
+            Destroy(AnotherPlayerEnemyGhosts[i]);
+        }
         AnotherPlayerEnemyGhosts = new GameObject[size];
         for (int i = 0; i < size; i++)
         {
@@ -198,7 +202,7 @@ public class AMultiplayerObjectScript : NetworkBehaviour
 	[Command]
 	void CmdResponseItemPickup(uint SenderNetworkID, bool theresponse)
 	{
-		GetGhostObjectOfID(SenderNetworkID).GetComponent<AMultiplayerObjectScript>().RpcResponseItemPickup(theresponse);  
+		GetGhostObjectOfID(SenderNetworkID)?.GetComponent<AMultiplayerObjectScript>().RpcResponseItemPickup(theresponse);  
 	}
 
 	[ClientRpc]
@@ -248,16 +252,16 @@ public class AMultiplayerObjectScript : NetworkBehaviour
         {
             CmdResponseItemPickup(SenderNetworkID, RespondOk);
         }
-        else //this means that this is the server, and since were using localhost testing, the server code is run
+        else if (isLocalPlayer == true) //this means that this is the server, and since were using localhost testing, the server code is run
         {
-            GetGhostObjectOfID(SenderNetworkID).GetComponent<AMultiplayerObjectScript>().RpcResponseItemPickup(RespondOk);
+            GetGhostObjectOfID(SenderNetworkID)?.GetComponent<AMultiplayerObjectScript>().RpcResponseItemPickup(RespondOk);
         }
     }
 
     [Command]
     void CmdRequestItemPickup(uint NetworkID, int ItemID, uint SenderNetworkID)
     {
-        GetGhostObjectOfID(NetworkID).GetComponent<AMultiplayerObjectScript>().RpcRequestItemPickup(NetworkID, ItemID, SenderNetworkID);
+        GetGhostObjectOfID(NetworkID)?.GetComponent<AMultiplayerObjectScript>().RpcRequestItemPickup(NetworkID, ItemID, SenderNetworkID);
     }
 
     public GameObject GetGhostObjectOfID(uint id)
@@ -290,7 +294,7 @@ public class AMultiplayerObjectScript : NetworkBehaviour
             else //this means that this is the server, and since were using localhost testing, the server code is run
             {
                 GameObject TargetGhost = GetGhostObjectOfID(NetworkID);
-                TargetGhost.GetComponent<AMultiplayerObjectScript>().RpcRequestItemPickup(NetworkID, ItemID, netId);
+                TargetGhost?.GetComponent<AMultiplayerObjectScript>().RpcRequestItemPickup(NetworkID, ItemID, netId);
             }
         }
         else
@@ -307,6 +311,10 @@ public class AMultiplayerObjectScript : NetworkBehaviour
         {
             if (p.AllFloorInteractablesData.Length != AllOtherPlayersInteractables.Length)
             {
+                for (int t = 0; t < AllOtherPlayersInteractables.Length; t++)
+                {
+                    Destroy(AllOtherPlayersInteractables[t]);
+                }
                 AllOtherPlayersInteractables = new GameObject[p.AllFloorInteractablesData.Length];
 
                 for (int t = 0; t < p.AllFloorInteractablesData.Length; t++)
@@ -425,6 +433,7 @@ public class AMultiplayerObjectScript : NetworkBehaviour
 
         //================INTERACTABLES================
         GameObject[] AllInteractables = GameObject.FindGameObjectsWithTag("Interactable");
+        TheData.AllFloorInteractablesData = new FloorInteractablesData[0]; //none on the floor is sent too, so the others remove their copies
         if (AllInteractables != null && AllInteractables.Length > 0)
         {
             TheData.AllFloorInteractablesData = new FloorInteractablesData[AllInteractables.Length];
