@@ -30,8 +30,7 @@ namespace Mirror {
                 writer.WritePackedInt32(-1);
                 return;
             }
-            int needStringByte = value.Length;;
-            writer.WritePackedInt32(needStringByte);
+            writer.WritePackedInt32(value.Length);
             for (int i = 0; i < value.Length; i++)
             {
                 writer.WritePackedInt32(value[i]);
@@ -45,8 +44,7 @@ namespace Mirror {
                 writer.WritePackedInt32(-1);
                 return;
             }
-            int needStringByte = value.Length;;
-            writer.WritePackedInt32(needStringByte);
+            writer.WritePackedInt32(value.Length);
             for (int i = 0; i < value.Length; i++)
             {
                 writer.WriteSingle(value[i]);
@@ -81,8 +79,7 @@ namespace Mirror {
                 writer.WritePackedInt32(-1);
                 return;
             }
-            int needStringByte = value.Length;;
-            writer.WritePackedInt32(needStringByte);
+            writer.WritePackedInt32(value.Length);
             for (int i = 0; i < value.Length; i++)
             {
                 _WriteEnemyData_AMultiplayerObjectScript(writer, value[i]);
@@ -118,8 +115,7 @@ namespace Mirror {
                 writer.WritePackedInt32(-1);
                 return;
             }
-            int needStringByte = value.Length;;
-            writer.WritePackedInt32(needStringByte);
+            writer.WritePackedInt32(value.Length);
             for (int i = 0; i < value.Length; i++)
             {
                 _WriteFloorInteractablesData_AMultiplayerObjectScript(writer, value[i]);
@@ -153,14 +149,14 @@ namespace Mirror {
         
         public static int[] _ReadArrayInt32_None(NetworkReader reader)
         {
-            int arraylengthbytes = reader.ReadPackedInt32();
-            if (arraylengthbytes < 0)
+            int arrayLength = reader.ReadPackedInt32();
+            if (arrayLength < 0)
             {
                 return null;
             }
-            EnsureArrayLengthFits(reader, arraylengthbytes);
-            int[] result = new int[arraylengthbytes];
-            for (int i = 0; i < arraylengthbytes; i++)
+            EnsureArrayLengthFits(reader, arrayLength);
+            int[] result = new int[arrayLength];
+            for (int i = 0; i < arrayLength; i++)
             {
                 result[i] = reader.ReadPackedInt32();
             }
@@ -169,14 +165,14 @@ namespace Mirror {
         
         public static float[] _ReadArraySingle_None(NetworkReader reader)
         {
-            int arraylengthbytes = reader.ReadPackedInt32();
-            if (arraylengthbytes < 0)
+            int arrayLength = reader.ReadPackedInt32();
+            if (arrayLength < 0)
             {
                 return null;
             }
-            EnsureArrayLengthFits(reader, arraylengthbytes);
-            float[] result = new float[arraylengthbytes];
-            for (int i = 0; i < arraylengthbytes; i++)
+            EnsureArrayLengthFits(reader, arrayLength);
+            float[] result = new float[arrayLength];
+            for (int i = 0; i < arrayLength; i++)
             {
                 result[i] = reader.ReadSingle();
             }
@@ -212,14 +208,14 @@ namespace Mirror {
         
         public static AMultiplayerObjectScript.EnemyData[] _ReadArrayEnemyData_None(NetworkReader reader)
         {
-            int arraylengthbytes = reader.ReadPackedInt32();
-            if (arraylengthbytes < 0)
+            int arrayLength = reader.ReadPackedInt32();
+            if (arrayLength < 0)
             {
                 return null;
             }
-            EnsureArrayLengthFits(reader, arraylengthbytes);
-            AMultiplayerObjectScript.EnemyData[] result = new AMultiplayerObjectScript.EnemyData[arraylengthbytes];
-            for (int i = 0; i < arraylengthbytes; i++)
+            EnsureArrayLengthFits(reader, arrayLength);
+            AMultiplayerObjectScript.EnemyData[] result = new AMultiplayerObjectScript.EnemyData[arrayLength];
+            for (int i = 0; i < arrayLength; i++)
             {
                 result[i] = _ReadEnemyData_AMultiplayerObjectScript(reader);
             }
@@ -255,14 +251,14 @@ namespace Mirror {
         
         public static AMultiplayerObjectScript.FloorInteractablesData[] _ReadArrayFloorInteractablesData_None(NetworkReader reader)
         {
-            int arraylengthbytes = reader.ReadPackedInt32();
-            if (arraylengthbytes < 0)
+            int arrayLength = reader.ReadPackedInt32();
+            if (arrayLength < 0)
             {
                 return null;
             }
-            EnsureArrayLengthFits(reader, arraylengthbytes);
-            AMultiplayerObjectScript.FloorInteractablesData[] result = new AMultiplayerObjectScript.FloorInteractablesData[arraylengthbytes];
-            for (int i = 0; i < arraylengthbytes; i++)
+            EnsureArrayLengthFits(reader, arrayLength);
+            AMultiplayerObjectScript.FloorInteractablesData[] result = new AMultiplayerObjectScript.FloorInteractablesData[arrayLength];
+            for (int i = 0; i < arrayLength; i++)
             {
                 result[i] = _ReadFloorInteractablesData_AMultiplayerObjectScript(reader);
             }
