@@ -274,18 +274,17 @@ public class PlayerScript : MonoBehaviour
     if (Gamepad.current == null) {
         return;
     }
-    Vector2 TheLeftStickPostition = new Vector2(0,0);
-    Vector2 TheRightStickPostition = new Vector2(0,0);
-    TheLeftStickPostition.x = Gamepad.current.leftStick.x.ReadValue();
-    TheLeftStickPostition.y = Gamepad.current.leftStick.y.ReadValue();
-    TheRightStickPostition.x = Gamepad.current.rightStick.x.ReadValue();
-    TheRightStickPostition.y = Gamepad.current.rightStick.y.ReadValue();
+    Vector2 TheLeftStickPosition = new Vector2(0,0);
+    Vector2 TheRightStickPosition = new Vector2(0,0);
+    TheLeftStickPosition.x = Gamepad.current.leftStick.x.ReadValue();
+    TheLeftStickPosition.y = Gamepad.current.leftStick.y.ReadValue();
+    TheRightStickPosition.x = Gamepad.current.rightStick.x.ReadValue();
+    TheRightStickPosition.y = Gamepad.current.rightStick.y.ReadValue();
     
 
     
-    Vector2 TheCameraInput = new Vector2(TheRightStickPostition.x,TheRightStickPostition.y);
     if (CamAttatchedObject != null){
-     CamAttatchedObject.transform.Rotate(Vector3.up,TheCameraInput.x*Time.deltaTime*90f);
+     CamAttatchedObject.transform.Rotate(Vector3.up,TheRightStickPosition.x*Time.deltaTime*90f);
     }
     if (CamAttatchedObject != null){
         TheCameraForwardDirection = new Vector3(CamAttatchedObject.transform.forward.x,0f,CamAttatchedObject.transform.forward.z);
@@ -294,20 +293,20 @@ public class PlayerScript : MonoBehaviour
 
 
     Vector2 movementVector;
-    Vector3 TheVectorForTemp = new Vector3(0f,0f,0f);
-    Vector3 TheVectorForTemp2 = new Vector3(0f,0f,0f);
+    Vector3 TheForwardMovement = new Vector3(0f,0f,0f);
+    Vector3 TheSidewaysMovement = new Vector3(0f,0f,0f);
 
     if (CanPlayerMove == true) {
       TheMainCharacterContainerObject.transform.forward = TheCameraForwardDirection;
     }
     
 
-    movementVector = new Vector2(TheLeftStickPostition.x,TheLeftStickPostition.y);
+    movementVector = new Vector2(TheLeftStickPosition.x,TheLeftStickPosition.y);
     movementVector.Normalize();
     if (Mathf.Abs(movementVector.x) > 0 || Mathf.Abs(movementVector.y) > 0){
-     TheVectorForTemp = TheMainCharacterContainerObject.transform.forward*movementVector.y;
-     TheVectorForTemp2 = TheMainCharacterContainerObject.transform.right*movementVector.x;
-     combinedvector = TheVectorForTemp+TheVectorForTemp2;
+     TheForwardMovement = TheMainCharacterContainerObject.transform.forward*movementVector.y;
+     TheSidewaysMovement = TheMainCharacterContainerObject.transform.right*movementVector.x;
+     combinedvector = TheForwardMovement+TheSidewaysMovement;
      if (IsHorseMovementMode) {
       runspeed = 10;
      }
