@@ -385,8 +385,7 @@ public class StatsDataScript : MonoBehaviour{
     }
 
     private void SetDamageFromEquipment(EquipmentStats e){
-        float[] Temp=new float[9];
-        Temp=e.CalculateEquipmentStats(Vigor, Strength, Elemental, Intelligence, Cunning, Mystical);
+        float[] Temp=e.CalculateEquipmentStats(Vigor, Strength, Elemental, Intelligence, Cunning, Mystical);
         PhysicalDamage=(Strength*2)+Temp[0];
         FireDamage=Temp[1];
         IceDamage=Temp[2];
