@@ -502,7 +502,6 @@ public class AMultiplayerObjectScript : NetworkBehaviour
         Vector3 DirectionTowardsCamFlat = new Vector3(DirectionTowardsCam.x, 0, DirectionTowardsCam.z);
         TheDisplayAllhealthbarsObject.transform.forward = DirectionTowardsCamFlat;
 
-        //===========PART 2: HEALTHBAR==========
         SynchroniseTimer -= Time.deltaTime;
         if (SynchroniseTimer <= 0) //sync every fifth of a second
         {
